@@ -82,6 +82,7 @@ public class Tranformation : MonoBehaviour
 		// while sitIn and the exit repositioning in sitout read qms.questId live, so the two can
 		// differ after the quest changes.
 		questId = qms.getQuestID();
+		playmodeplayeridcheck();
 	}
 
 	void Update()
@@ -330,8 +331,7 @@ public class Tranformation : MonoBehaviour
 		its_car = false;
 		driving = false;
 
-		// This always re-enables model 0, whichever hero is active.
-		GetComponent<dogsactive>().models[0].gameObject.SetActive(true);
+		GetComponent<dogsactive>().models[gameplay.count].gameObject.SetActive(true);
 		GetComponent<dogsactive>().getActiveJoystick().SetActive(true);
 		GetComponent<dogsactive>().getActiveCamera().SetActive(true);
 		rccCanvas.gameObject.SetActive(false);

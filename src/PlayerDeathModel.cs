@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class PlayerDeathModel : MonoBehaviour
+{
+	public GameObject[] models;
+}

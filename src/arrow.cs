@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class arrow : MonoBehaviour
+{
+	public Transform target;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class flying : MonoBehaviour
+{
+	public GameObject btn_flyin, btn_flyout;
+}

@@ -78,9 +78,8 @@ public class Tranformation : MonoBehaviour
 		Walk.gameObject.SetActive(false);
 		flyingCtrlCanvas.gameObject.SetActive(false);
 
-		// questId is cached once here. sitout, sit_in_bike and bikeout test this cached value,
-		// while sitIn and the exit repositioning in sitout read qms.questId live, so the two can
-		// differ after the quest changes.
+		// questId is cached once here. The handlers read qms.questId live, as the quest can change
+		// after the start.
 		questId = qms.getQuestID();
 		playmodeplayeridcheck();
 	}
@@ -227,13 +226,13 @@ public class Tranformation : MonoBehaviour
 			qms.CFPP.GetComponent<TouchController>().touchZones[5].Enable();
 		}
 		rccCanvas.GetComponent<Canvas>().enabled = false;
-		if (questId == 2)
+		if (qms.questId == 2)
 		{
 			qms.zone3enemies.gameObject.transform.GetChild(3).GetComponent<Rigidbody>().drag = 5f;
 
 			qms.zone3enemies.gameObject.transform.GetChild(3).GetComponentInChildren<MapMarker>().isActive = true;
 		}
-		if (questId == 5)
+		if (qms.questId == 5)
 		{
 			qms.zone6enemies.gameObject.transform.GetChild(3).GetComponent<Rigidbody>().drag = 5f;
 
@@ -615,7 +614,7 @@ public class Tranformation : MonoBehaviour
 		bike_out_btn.gameObject.SetActive(false);
 		bike_in_btn.gameObject.SetActive(false);
 		board_in.gameObject.SetActive(false);
-		if (questId == 4)
+		if (qms.questId == 4)
 		{
 			// The death model is shown while riding if any of children 4, 5 or 6 of
 			// zone5enemies/child 0/child 1 carries the "rdeath" tag. bikeout hides it again under
@@ -649,7 +648,7 @@ public class Tranformation : MonoBehaviour
 		GetComponent<flying>().btn_flyin.gameObject.SetActive(true);
 
 		driving = false;
-		if (questId == 4)
+		if (qms.questId == 4)
 		{
 			if (qms.zone5enemies.gameObject.transform.GetChild(0).gameObject.transform.GetChild(1).transform.GetChild(4).tag == "rdeath" || qms.zone5enemies.gameObject.transform.GetChild(0).gameObject.transform.GetChild(1).transform.GetChild(5).tag == "rdeath" || qms.zone5enemies.gameObject.transform.GetChild(0).gameObject.transform.GetChild(1).transform.GetChild(6).tag == "rdeath")
 			{

@@ -111,13 +111,16 @@ public class JobTests
 	}
 
 	[Theory]
-	[InlineData(2, "zone3enemies", 48, 10)]
-	[InlineData(5, "zone6enemies", 60, 16)]
-	public void RidesTheQuestVehicleOfTheQuest(int quest, string zone, float x, float z)
+	[InlineData(2, "zone3enemies", 48, 10, 2)]
+	[InlineData(5, "zone6enemies", 60, 16, 5)]
+	[InlineData(2, "zone3enemies", 48, 10, 0)]
+	public void RidesTheQuestVehicleOfTheQuest(int quest, string zone, float x, float z, int startQuest)
 	{
-		Tranformation script = Started(0, quest);
+		Tranformation script = Started(0, startQuest);
 		GameObject vehicle = Find(zone).transform.GetChild(3).gameObject;
 		QuestManager qm = script.GetComponent<QuestManager>();
+		// The quest may be reached after the start.
+		qm.questId = quest;
 		script.sitIn();
 		Assert.Equal(0.05f, vehicle.GetComponent<Rigidbody>().drag);
 		Assert.False(vehicle.GetComponentInChildren<MapMarker>().isActive);
@@ -135,11 +138,13 @@ public class JobTests
 	}
 
 	[Theory]
-	[InlineData("rdeath", true)]
-	[InlineData("Untagged", false)]
-	public void RidesTheBikeWithTheDeathModelWhenTagged(string tag, bool shown)
+	[InlineData("rdeath", true, 4)]
+	[InlineData("Untagged", false, 4)]
+	[InlineData("rdeath", true, 0)]
+	public void RidesTheBikeWithTheDeathModelWhenTagged(string tag, bool shown, int startQuest)
 	{
-		Tranformation script = Started(2, 4);
+		Tranformation script = Started(2, startQuest);
+		script.GetComponent<QuestManager>().questId = 4;
 		GameObject bike = Find("Bike");
 		bike.transform.GetChild(1).GetChild(5).gameObject.tag = tag;
 		script.show_bikeDriveButton(bike);

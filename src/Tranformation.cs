@@ -478,23 +478,22 @@ public class Tranformation : MonoBehaviour
 
 		if (Regex.IsMatch(vehicle.transform.name, "yellow", RegexOptions.IgnoreCase))
 		{
-			drive_yellow("yellow");
+			drive_coloured_car("yellow");
 		}
 		else if (Regex.IsMatch(vehicle.transform.name, "white", RegexOptions.IgnoreCase))
 		{
-			drive_yellow("white");
+			drive_coloured_car("white");
 		}
 		else if (Regex.IsMatch(vehicle.transform.name, "red", RegexOptions.IgnoreCase))
 		{
-			drive_yellow("red");
+			drive_coloured_car("red");
 		}
 	}
 
 	/// <summary>
-	/// Despite its name, drive_yellow handles all three colours. The chosen car takes the scene
-	/// vehicle's pose and the "Player" tag.
+	/// The car of the given colour takes the scene vehicle's pose and the "Player" tag.
 	/// </summary>
-	void drive_yellow(string car)
+	void drive_coloured_car(string car)
 	{
 		if (car == "yellow")
 		{

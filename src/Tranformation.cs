@@ -106,8 +106,7 @@ public class Tranformation : MonoBehaviour
 		// catch prints the exception and the rest of the entry still runs.
 		try
 		{
-			GameObject g = vehicle.transform.Find("Pointer").gameObject;
-			g.SetActive(false);
+			vehicle.transform.Find("Pointer").gameObject.SetActive(false);
 		}
 		catch (System.Exception e)
 		{

@@ -7,7 +7,7 @@ using Xunit;
 // The engine stand-in's world is static, so the tests run one at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-public class JobTests
+public class TranformationTests
 {
 	static GameObject Find(string name)
 	{
